@@ -1,0 +1,4 @@
+namespace CYTAVIO.StudyClient
+{
+    public delegate void ChatCallCloseHandler(string message);
+}

@@ -30,4 +30,14 @@ namespace CYTAVIO.Video
 	/// </summary>
 	public delegate bool BoardcastVideoErrorFunc();
 
+	/// <summary>
+	/// 在界面线程上执行的方法(Control.Invoke)
+	/// </summary>
+	public delegate void InvokeDelegate();
+	/// <summary>
+	/// 音频设备改变时的处理程序
+	/// </summary>
+	/// <param name="device">新的音频设备名称</param>
+	public delegate void OnAudioDeviceChanged(string device);
+
 }

@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Runs the xunit tests from the test output folder (Application.StartupPath is the runner's folder),
+# with the server stand-in they need, and ends with a line "N passed, N failed".
+set -u
+here=$(cd "$(dirname "$0")" && pwd)
+export TZ=Asia/Shanghai MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_proxy=127.0.0.1,localhost
+mono "$here/../stubs/LiveServer/bin/Debug/LiveServer.exe" --port 18080 > "$here/bin/liveserver.log" 2>&1 &
+server=$!
+trap 'kill $server 2>/dev/null' EXIT
+sleep 2
+cd "$here/bin/Debug" || exit 1
+mono xunit.console.exe CYTAVIO.Tests.dll -noshadow "$@" 2>&1 | tee test-output.log
+summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' test-output.log | tail -1)
+if [ -z "$summary" ]; then echo "0 passed, 1 failed"; exit 1; fi
+read -r total errors failed skipped < <(echo "$summary" | tr -cd '0-9 ,' | tr ',' ' ')
+echo "$((total - errors - failed - skipped)) passed, $((failed + errors)) failed"
+[ "$((failed + errors))" -eq 0 ]

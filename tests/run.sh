@@ -1,12 +1,15 @@
 #!/usr/bin/env bash
 # Runs the xunit tests from the test output folder (Application.StartupPath is the runner's folder),
-# with the server stand-in they need, and ends with a line "N passed, N failed".
+# with the server and media-server stand-ins they need, and ends with a line "N passed, N failed".
 set -u
 here=$(cd "$(dirname "$0")" && pwd)
 export TZ=Asia/Shanghai MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_proxy=127.0.0.1,localhost
+export MEDIA_STREAMS="$here/bin/streams"
 mono "$here/../stubs/LiveServer/bin/Debug/LiveServer.exe" --port 18080 > "$here/bin/liveserver.log" 2>&1 &
 server=$!
-trap 'kill $server 2>/dev/null' EXIT
+setsid bash "$here/../stubs/ffmpeg/media-server.sh" "$MEDIA_STREAMS" > "$here/bin/media-server.log" 2>&1 &
+media=$!
+trap 'kill $server; kill -- -$media' EXIT
 sleep 2
 cd "$here/bin/Debug" || exit 1
 mono xunit.console.exe CYTAVIO.Tests.dll -noshadow "$@" 2>&1 | tee test-output.log

@@ -184,6 +184,20 @@ namespace CYTAVIO.Network
                         }
                         catch { }
                     }
+                    FileLists = new List<UpdateFile>();
+                    foreach (XmlNode file in newUpdate.SelectNodes("root/files/file"))
+                    {
+                        XmlNode localFile = localUpdate.SelectSingleNode("root/files/file[@path='" + file.Attributes["path"].Value + "']");
+                        UpdateFile updateFile = new UpdateFile
+                        {
+                            FileName = file.Attributes["name"].Value,
+                            FilePath = file.Attributes["path"].Value,
+                            FileUrl = file.Attributes["url"].Value,
+                            NewVersion = file.Attributes["ver"].Value,
+                            LocalVersion = localFile == null ? string.Empty : localFile.Attributes["ver"].Value
+                        };
+                        if (updateFile.NeedUpdate) FileLists.Add(updateFile);
+                    }
                     if (callback != null) callback(true, "检测到有更新版本，请点击“下载安装”升级到最新版本", sb.ToString());
                 }
                 else

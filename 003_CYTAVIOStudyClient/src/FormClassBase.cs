@@ -1,9 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using CYTAVIO.StudyClient.Check;
-using CYTAVIO.StudyClient.Download;
-using CYTAVIO.StudyClient.Study;
-using CYTAVIO.StudyClient.Test;
 
 
 namespace CYTAVIO.StudyClient

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace CYTAVIO.Tests
 {
+    [Collection("media server")]
     public class BoardcastTests
     {
         private static readonly string Streams = Environment.GetEnvironmentVariable("MEDIA_STREAMS");

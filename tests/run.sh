@@ -7,9 +7,10 @@ export TZ=Asia/Shanghai MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_prox
 export MEDIA_STREAMS="$here/bin/streams"
 mono "$here/../stubs/LiveServer/bin/Debug/LiveServer.exe" --port 18080 > "$here/bin/liveserver.log" 2>&1 &
 server=$!
-setsid bash "$here/../stubs/ffmpeg/media-server.sh" "$MEDIA_STREAMS" > "$here/bin/media-server.log" 2>&1 &
+bash "$here/../stubs/ffmpeg/media-server.sh" "$MEDIA_STREAMS" > "$here/bin/media-server.log" 2>&1 &
 media=$!
-trap 'kill $server; kill -- -$media' EXIT
+# A push a failed test left running is an orphan ffmpeg by now.
+trap 'kill $server $media; pkill -f "ffmpeg -hide_banner"' EXIT
 sleep 2
 cd "$here/bin/Debug" || exit 1
 mono xunit.console.exe CYTAVIO.Tests.dll -noshadow "$@" 2>&1 | tee test-output.log

@@ -108,6 +108,7 @@ namespace CYTAVIO.TeacherClient
                 var url = Util.GetWebClassUrl(webClass.Height);
                 webClass.Url = new Uri(url);
                 LoadFileList();
+                TimerQuestion.Enabled = true;
 
                 var req = new WebProxy();
                 // Announces this mode as "3". The mode menus send "1" for video and "2" for

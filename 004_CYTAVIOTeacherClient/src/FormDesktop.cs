@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CYTAVIO.Controls;
 using CYTAVIO.Network;
+using CYTAVIO.StudyClient;
 using CYTAVIO.Video;
 
 

@@ -5,7 +5,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CYTAVIO.Controls;
-using Utility;
+using CYTAVIO.StudyClient;
+using CYTAVIO.Utility;
 
 #endregion
 

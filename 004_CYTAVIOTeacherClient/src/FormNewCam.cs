@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CYTAVIO.Controls;
 using CYTAVIO.Video;
-using Utility;
+using CYTAVIO.Utility;
 
 #endregion
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CYTAVIO.Controls;
-using Utility;
+using CYTAVIO.Utility;
 
 #endregion
 

@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using CYTAVIO.Video;
 using CYTAVIO.Network;
+using CYTAVIO.StudyClient;
 namespace CYTAVIO.TeacherClient
 {
     public class FormVideo : FormClassBase

@@ -98,7 +98,7 @@ namespace CYTAVIO.Video
 			if (!string.IsNullOrEmpty(RecordPath))
 			{
 				// The local copy is encoded as a second output, so it keeps recording on its own file.
-				Directory.CreateDirectory(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory + RecordPath));
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, RecordPath)));
 				args += string.Format(FlvOutput, RecordPath + ".flv");
 			}
 			Process process = StartProcess("-y " + args);

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share the stand-ins and, for the windows, one UI thread's worth of WinForms under Mono.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

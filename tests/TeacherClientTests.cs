@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using CYTAVIO.Network;
+using CYTAVIO.TeacherClient;
+using Xunit;
+
+namespace CYTAVIO.Tests
+{
+    [Collection("media server")]
+    public class TeacherClientTests
+    {
+        public TeacherClientTests()
+        {
+            Util.UserName = "teacher1";
+            Util.UserId = 1001;
+            Util.CourseCode = "C3003";
+            Util.ExitNow = false;
+            Util.IsInRecording = false;
+        }
+
+        private static bool Pump(Func<bool> condition, int seconds)
+        {
+            return Wait.Until(() =>
+            {
+                Application.DoEvents();
+                return condition();
+            }, seconds);
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        private static void CloseInMode(FormClassBase form, int mode)
+        {
+            form.NextMode = mode;
+            form.Close();
+            Pump(() => form.IsDisposed, 5);
+        }
+
+        [Fact]
+        public void StartReadsTheCourseForTheWindows()
+        {
+            Program.LoadCourse();
+            Assert.Equal("化学直播课", Util.RoomName);
+            Assert.Equal("www.live-classroom.example", Util.Website);
+            Assert.Equal(9, Util.WareSortId);
+            Assert.Equal("127.0.0.1", Util.ServerIp);
+        }
+
+        [Fact]
+        public void ClassModeListsHandoutsAndPopsUpQuestions()
+        {
+            var slide = Path.Combine(Path.GetTempPath(), "1.jpg");
+            File.WriteAllBytes(slide, Encoding.ASCII.GetBytes("slide"));
+            Assert.NotEmpty(new WebProxy().UploadHandOutImg("teacher1", slide, "第一章", "C3003", "ch1_1", true));
+
+            var form = new FormClass();
+            form.Show();
+            var handouts = Find<ComboBox>(form, "CBFileList");
+            Assert.True(Pump(() => handouts.Items.Contains("第一章"), 10), "handout listed");
+            Assert.Contains("mode C3003 3", StandIn.Log());
+
+            // Escaped by the service as "a &amp;lt; b<br />c": "&amp;" is decoded last, so "&lt;" stays text.
+            // The reply comes back on this thread, which now has a window: messages are pumped meanwhile.
+            var sent = false;
+            new WebProxy().UploadQuestion("bob", "C3003", "a &lt; b\r\nc", ok => sent = ok);
+            Assert.True(Pump(() => sent, 10), "question sent");
+            FormQPop pop = null;
+            Assert.True(Pump(() => (pop = Application.OpenForms.OfType<FormQPop>().FirstOrDefault()) != null, 15));
+            Pump(() => false, 1);
+            Assert.Equal("a &lt; b\r\nc", Find<Label>(pop, "label1").Text);
+            pop.Close();
+            CloseInMode(form, 3);
+        }
+
+        [Fact]
+        public void DesktopRecordingReachesTheRecorderWithItsLength()
+        {
+            Util.ServerIp = "127.0.0.1";
+            Util.Website = "www.live-classroom.example";
+            System.Threading.Thread.Sleep(1500);
+            var form = new FormDesktop();
+            string log;
+            try
+            {
+                form.Show();
+                Pump(() => false, 2);
+                Click(Find<Control>(form, "IBRecord"));
+                Assert.True(Util.IsInRecording);
+                Pump(() => false, 2);
+                Click(Find<Control>(form, "IBPause"));
+                log = StandIn.Log();
+            }
+            finally
+            {
+                CloseInMode(form, 3);
+            }
+            Assert.Matches("videolog add C3003 record/[0-9]+/www.live-classroom.example/C3003/rec/[0-9]+_desk", log);
+            Assert.Matches("record start C3003 record/[0-9]+/www.live-classroom.example/C3003/rec [0-9]+_desk", log);
+            Assert.Matches("videolog length record/.*_desk [1-9]", log);
+            Assert.Contains("record stop C3003", log);
+        }
+    }
+}

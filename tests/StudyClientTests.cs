@@ -9,15 +9,6 @@ namespace CYTAVIO.Tests
 {
     public class StudyClientTests
     {
-        private static bool Pump(Func<bool> condition, int seconds)
-        {
-            return Wait.Until(() =>
-            {
-                Application.DoEvents();
-                return condition();
-            }, seconds);
-        }
-
         [Fact]
         public void WaitWindowWaitsForTheTeacherThenEntersAndRecordsTheLeave()
         {
@@ -26,15 +17,15 @@ namespace CYTAVIO.Tests
             Util.CourseCode = "C2002";
             var form = new FormWait();
             form.Show();
-            Assert.True(Pump(() => form.Text == "物理实验课", 10));
-            Pump(() => false, 4);
+            Assert.True(Wait.Pumping(() => form.Text == "物理实验课", 10));
+            Wait.Pumping(() => false, 4);
             Assert.False(Util.HasEnterRoom);
 
             Assert.True(new WebProxy().SendRoomMode("C2002", "1", "teacher1"));
-            Assert.True(Pump(() => Util.HasEnterRoom, 15));
-            Assert.True(Pump(() => StandIn.Log().Contains(" C2002 bob"), 10));
+            Assert.True(Wait.Pumping(() => Util.HasEnterRoom, 15));
+            Assert.True(Wait.Pumping(() => StandIn.Log().Contains(" C2002 bob"), 10));
             Assert.Matches("enter [0-9]+ C2002 bob", StandIn.Log());
-            Pump(() => false, 1);
+            Wait.Pumping(() => false, 1);
 
             form.Close();
             Assert.Matches("leave [1-9][0-9]* C2002 bob", StandIn.Log());

@@ -22,15 +22,6 @@ namespace CYTAVIO.Tests
             Util.IsInRecording = false;
         }
 
-        private static bool Pump(Func<bool> condition, int seconds)
-        {
-            return Wait.Until(() =>
-            {
-                Application.DoEvents();
-                return condition();
-            }, seconds);
-        }
-
         private static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true).Single();
@@ -45,7 +36,7 @@ namespace CYTAVIO.Tests
         {
             form.NextMode = mode;
             form.Close();
-            Pump(() => form.IsDisposed, 5);
+            Wait.Pumping(() => form.IsDisposed, 5);
         }
 
         [Fact]
@@ -68,17 +59,17 @@ namespace CYTAVIO.Tests
             var form = new FormClass();
             form.Show();
             var handouts = Find<ComboBox>(form, "CBFileList");
-            Assert.True(Pump(() => handouts.Items.Contains("第一章"), 10), "handout listed");
+            Assert.True(Wait.Pumping(() => handouts.Items.Contains("第一章"), 10), "handout listed");
             Assert.Contains("mode C3003 3", StandIn.Log());
 
             // Escaped by the service as "a &amp;lt; b<br />c": "&amp;" is decoded last, so "&lt;" stays text.
             // The reply comes back on this thread, which now has a window: messages are pumped meanwhile.
             var sent = false;
             new WebProxy().UploadQuestion("bob", "C3003", "a &lt; b\r\nc", ok => sent = ok);
-            Assert.True(Pump(() => sent, 10), "question sent");
+            Assert.True(Wait.Pumping(() => sent, 10), "question sent");
             FormQPop pop = null;
-            Assert.True(Pump(() => (pop = Application.OpenForms.OfType<FormQPop>().FirstOrDefault()) != null, 15));
-            Pump(() => false, 1);
+            Assert.True(Wait.Pumping(() => (pop = Application.OpenForms.OfType<FormQPop>().FirstOrDefault()) != null, 15));
+            Wait.Pumping(() => false, 1);
             Assert.Equal("a &lt; b\r\nc", Find<Label>(pop, "label1").Text);
             pop.Close();
             CloseInMode(form, 3);
@@ -95,10 +86,10 @@ namespace CYTAVIO.Tests
             try
             {
                 form.Show();
-                Pump(() => false, 2);
+                Wait.Pumping(() => false, 2);
                 Click(Find<Control>(form, "IBRecord"));
                 Assert.True(Util.IsInRecording);
-                Pump(() => false, 2);
+                Wait.Pumping(() => false, 2);
                 Click(Find<Control>(form, "IBPause"));
                 log = StandIn.Log();
             }

@@ -32,5 +32,15 @@ namespace CYTAVIO.Tests
             }
             return true;
         }
+
+        /// <summary>Until, with the thread's window messages handled meanwhile (its replies are posted there).</summary>
+        public static bool Pumping(Func<bool> condition, int seconds)
+        {
+            return Until(() =>
+            {
+                System.Windows.Forms.Application.DoEvents();
+                return condition();
+            }, seconds);
+        }
     }
 }

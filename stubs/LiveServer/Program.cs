@@ -239,10 +239,10 @@ namespace LiveServer
         private static string Upload(NameValueCollection q, byte[] body, string contentType)
         {
             var single = q["filedir"] == null;
-            var key = single
-                ? Md5.Compute(q["username"] + q["nowtime"] + SignKey)
-                : Md5.Compute(q["username"] + q["nowtime"] + q["filedir"] + q["saveflag"] + SignKey);
-            if (q["key"] != key.ToLower())
+            var signed = single
+                ? Signed(q["key"], q["username"], q["nowtime"])
+                : Signed(q["key"], q["username"], q["nowtime"], q["filedir"], q["saveflag"]);
+            if (!signed)
                 return "<uploadfilexml><status>0</status><errorstring>bad key</errorstring></uploadfilexml>";
             var dir = single ? q["filename"] : q["filedir"];
             var saved = SaveUpload(body, contentType, q["coursecode"], dir, null);

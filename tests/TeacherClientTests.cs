@@ -76,11 +76,39 @@ namespace CYTAVIO.Tests
         }
 
         [Fact]
+        public void PickingALineClosesTheDialogWithTheServersAddress()
+        {
+            Util.ServerIp = string.Empty;
+            var changes = 0;
+            var form = new FormDesktopSpeed(() => changes++);
+            var closedByItself = true;
+            // Ends a dialog that stays open, so that the test fails instead of waiting for ever.
+            var giveUp = new Timer { Interval = 15000 };
+            giveUp.Tick += (o, e) =>
+            {
+                closedByItself = false;
+                giveUp.Stop();
+                form.Enabled = true;
+                form.Close();
+            };
+            form.Shown += (o, e) =>
+            {
+                giveUp.Start();
+                Click(form.Controls.OfType<Button>().Single(b => b.Text == "教育网线路"));
+            };
+            form.ShowDialog();
+            giveUp.Dispose();
+            form.Dispose();
+            Assert.True(closedByItself, "dialog closed");
+            Assert.Equal("127.0.0.1", Util.ServerIp);
+            Assert.Equal(1, changes);
+        }
+
+        [Fact]
         public void DesktopRecordingReachesTheRecorderWithItsLength()
         {
             Util.ServerIp = "127.0.0.1";
             Util.Website = "www.live-classroom.example";
-            System.Threading.Thread.Sleep(1500);
             var form = new FormDesktop();
             string log;
             try

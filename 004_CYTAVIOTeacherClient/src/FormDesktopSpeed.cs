@@ -53,6 +53,8 @@ namespace CYTAVIO.TeacherClient
                     Util.ServerIp = ip;
                     _lineChanged();
                 }
+                // Mono ignores Close() on a disabled modal form.
+                Enabled = true;
                 Close();
             })), serverType);
         }

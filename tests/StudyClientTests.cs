@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CYTAVIO.Network;
 using CYTAVIO.StudyClient;
@@ -30,6 +32,48 @@ namespace CYTAVIO.Tests
             form.Close();
             Assert.Matches("leave [1-9][0-9]* C2002 bob", StandIn.Log());
             Assert.False(Util.ExitNow);
+        }
+
+        [Fact]
+        public void SuggestionIsSentOnlyWithTextAndThenTheWindowCloses()
+        {
+            Util.UserName = "bob";
+            Util.CourseCode = "C1001";
+            var form = new FormSuggestion();
+            form.Show();
+            var boxes = 0;
+            // Answers each message box, which would otherwise wait for a click for ever.
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (o, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    boxes++;
+                    box.Close();
+                }
+            };
+            answer.Start();
+            var send = form.Controls.OfType<Button>().Single(b => b.Text == "发送");
+            Func<int> sent = () => Regex.Matches(StandIn.Log(), "question C1001 bob").Count;
+            var before = sent();
+            try
+            {
+                send.PerformClick();
+                Assert.True(Wait.Pumping(() => boxes == 1, 10));
+                Assert.Equal(before, sent());
+                Assert.False(form.IsDisposed);
+
+                form.Controls.OfType<TextBox>().Single().Text = "多讲些例题";
+                send.PerformClick();
+                Assert.True(Wait.Pumping(() => form.IsDisposed, 15), "window closed");
+                Assert.Equal(2, boxes);
+                Assert.Equal(before + 1, sent());
+            }
+            finally
+            {
+                answer.Dispose();
+                form.Dispose();
+            }
         }
 
         [Fact]

@@ -15,8 +15,6 @@ namespace CYTAVIO.Tests
 
         private static Boardcast NewBoardcast(string server)
         {
-            // The media-server stand-in takes one stream at a time and listens again a moment after.
-            Thread.Sleep(1500);
             return new Boardcast { CourseCode = "B1", UserName = "teacher1", BoardCastServerIp = server, AudioName = "Microphone (USB Audio)" };
         }
 

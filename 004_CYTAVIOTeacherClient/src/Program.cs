@@ -102,9 +102,7 @@ namespace CYTAVIO.TeacherClient
                 case 2:
                     return new FormDesktop();
                 case 3:
-                    return new FormClass();
                 case 4:
-                    new WebProxy().SendRoomMode(Util.CourseCode, "3", Util.UserName);
                     return new FormClass();
                 default:
                     return null;

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Runs the xunit tests from the test output folder (Application.StartupPath is the runner's folder), in
-# the runner's own domain (its BaseDirectory ends with a slash, as a program's does), with the server and media-server stand-ins they need, and ends with a line "N passed, N failed".
+# the runner's own domain (its BaseDirectory ends with a slash, as a program's does), with the server and
+# media-server stand-ins they need, and ends with a line "N passed, N failed".
 set -u
 here=$(cd "$(dirname "$0")" && pwd)
 export TZ=Asia/Shanghai MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_proxy=127.0.0.1,localhost

@@ -68,6 +68,23 @@ namespace CYTAVIO.Tests
         }
 
         [Fact]
+        public void ClearingTheOnlineUsersAnswersAlsoWhenTheNetworkFails()
+        {
+            Assert.Null(Wait.For<object>(done => _proxy.ClearOnline("C7007", done)));
+            Assert.Contains("clear C7007", StandIn.Log());
+            var proxy = System.Net.WebRequest.DefaultWebProxy;
+            System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+            try
+            {
+                Assert.Null(Wait.For<object>(done => _proxy.ClearOnline("C7007", done)));
+            }
+            finally
+            {
+                System.Net.WebRequest.DefaultWebProxy = proxy;
+            }
+        }
+
+        [Fact]
         public void QuestionIsHandedOutOnce()
         {
             Assert.True(Wait.For<bool>(done => _proxy.UploadQuestion("bob", "Q1", "a<b & \"c\"\r\nd", done)));

@@ -28,7 +28,7 @@ namespace CYTAVIO.Network
             _web.DownloadFileCompleted += (o, e) =>
             {
                 if (downloadedCallback!=null)
-                downloadedCallback(watch.ElapsedMilliseconds, (double)filesize / (double)watch.ElapsedMilliseconds * 1000d);
+                downloadedCallback(watch.ElapsedMilliseconds, e.Error != null || e.Cancelled ? 0d : (double)filesize / (double)watch.ElapsedMilliseconds * 1000d);
                 watch.Stop();
             };
             watch.Start();

@@ -276,10 +276,11 @@ namespace CYTAVIO.Network
 
         public static bool DownLoadFile(string url, string localFile)
         {
+            HttpWebResponse myrp = null;
             try
             {
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(url);
-                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
+                myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
                 if (totalBytes < 0) return false;
                 string dir = Path.GetDirectoryName(localFile);
@@ -317,6 +318,10 @@ namespace CYTAVIO.Network
             {
 
                 return false;
+            }
+            finally
+            {
+                if (myrp != null) myrp.Close();
             }
 
 

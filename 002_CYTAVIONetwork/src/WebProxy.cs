@@ -174,7 +174,7 @@ namespace CYTAVIO.Network
 					var postValues = new NameValueCollection();
 					byte[] bValues = client.UploadValues(GetServerTimeurl, "POST", postValues);
 					string svrTime = Encoding.Default.GetString(bValues);
-					return DateTime.Parse(svrTime);
+					return new DateTime(1970, 1, 1).AddMilliseconds(long.Parse(svrTime)).AddHours(8);
 				}
 				catch
 				{
@@ -540,6 +540,7 @@ namespace CYTAVIO.Network
 						xmlNode = xmlDoc.SelectSingleNode("uploadfilexml/errorstring");
 						var path = xmlNode.InnerText;
 						path = path.Substring(path.IndexOf("http://", StringComparison.Ordinal));
+						client.Dispose();
 						return path;
 					}
 					i++;
@@ -549,6 +550,7 @@ namespace CYTAVIO.Network
 					i++;
 				}
 			}
+			client.Dispose();
 			return string.Empty;
 		}
 
@@ -722,8 +724,7 @@ namespace CYTAVIO.Network
 			var client = new WebProxyClient();
 			client.DownloadDataCompleted += delegate (object o, DownloadDataCompletedEventArgs e)
 			{
-				string result = Encoding.UTF8.GetString(e.Result);
-				Trace.WriteLine(result);
+				Trace.WriteLine(e.Error == null ? Encoding.UTF8.GetString(e.Result) : e.Error.ToString());
 				if (callback != null)
 					callback(null);
 			};
@@ -738,8 +739,8 @@ namespace CYTAVIO.Network
 		{
 			try
 			{
-				var client = new WebClient();
-				client.UploadFile("http://www.live-classroom.example/live/servlet/FileUploadServlet?coursecode=" + courseCode, fileName);
+				using (var client = new WebClient())
+					client.UploadFile("http://www.live-classroom.example/live/servlet/FileUploadServlet?coursecode=" + courseCode, fileName);
 			}
 			catch (Exception ex)
 			{
@@ -830,7 +831,9 @@ namespace CYTAVIO.Network
 				}
 			};
 			string u = string.Format(UpdateDocStateUrl, string.Empty, string.Empty, ticks, s, courseCode);
-			byte[] b = client.DownloadData(new Uri(u));
+			byte[] b;
+			using (client)
+				b = client.DownloadData(new Uri(u));
 			string result2 = Encoding.UTF8.GetString(b);
 			Trace.WriteLine(result2);
 		}
@@ -878,6 +881,7 @@ namespace CYTAVIO.Network
 						catch (Exception ex)
 						{
 							Trace.WriteLine(ex);
+							callback(null);
 						}
 					}
 				};
@@ -898,6 +902,7 @@ namespace CYTAVIO.Network
 			key = Md5.Compute(key).ToLower();
 			string url = "http://www.live-classroom.example/zbapi/api/live/sendroommode.shtm?coursecode={0}&roommode={1}&ssouid={2}&nowtime={3}&key={4}&usertype=3";
 			string httpUrl = string.Format(url, coursecode, roomMode, username, ticks, key);
+			Disopse();
 			web = new WebProxyClient();
 			try
 			{
@@ -969,6 +974,7 @@ namespace CYTAVIO.Network
 				+ serverType + userType + key + courseCode + userName).ToLower();
 			string url = string.Format("http://www.live-classroom.example/zbapi/api/live/services/getPushUrlPath.shtm?mode={0}&serverType={1}&courseCode={2}&userType={3}&time={4}&type={5}&key={6}&userName={7}",
 				mode, serverType, courseCode, userType, ticks, type, keytmp, userName);
+			Disopse();
 			web = new WebProxyClient();
 			try
 			{

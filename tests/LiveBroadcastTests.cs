@@ -1,5 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using CYTAVIO.LiveBroadcast.ViewModel;
 using CYTAVIO.Network;
@@ -17,6 +20,10 @@ namespace CYTAVIO.Tests
             Wait.For<object>(model.DoLogin);
             Assert.Equal(2001, Utility.Utility.UserId);
             Assert.Equal("alice@finance-school.example", Utility.Utility.UserName);
+            // The program's own fixed key must not open the saved password.
+            var bytes = File.ReadAllBytes(saved);
+            Utility.Rc4Crypto.Rc4(bytes, Utility.Rc4Crypto.MainKey);
+            Assert.DoesNotContain("alice123", Encoding.Default.GetString(bytes));
 
             var loaded = new LoginModel();
             loaded.LoadSavedInfo();
@@ -27,6 +34,35 @@ namespace CYTAVIO.Tests
             model.RememberPassword = false;
             Wait.For<object>(model.DoLogin);
             Assert.False(File.Exists(saved));
+        }
+
+        private static string WindowNames()
+        {
+            var xdotool = Process.Start(new ProcessStartInfo("bash", "-c 'for w in $(xdotool search --name .); do xdotool getwindowname $w; done'")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            var names = xdotool.StandardOutput.ReadToEnd();
+            xdotool.WaitForExit();
+            return names;
+        }
+
+        [Fact]
+        public void StartOpensTheLoginWindowWithARightClockInAnyTimeZone()
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_CYTAVIOLiveBroadcast/bin/Debug/CYTAVIO.LiveBroadcast.exe");
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["TZ"] = "America/New_York";
+            using (var program = Process.Start(start))
+            {
+                try
+                {
+                    Assert.True(Wait.Until(() => WindowNames().Contains("云途直播课堂 - 登录"), 20), "login window");
+                    Assert.DoesNotContain("提示", WindowNames());
+                }
+                finally
+                {
+                    program.Kill();
+                }
+            }
         }
 
         [Fact]

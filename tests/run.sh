@@ -4,7 +4,7 @@
 # media-server stand-ins they need, and ends with a line "N passed, N failed".
 set -u
 here=$(cd "$(dirname "$0")" && pwd)
-export TZ=Asia/Shanghai MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_proxy=127.0.0.1,localhost
+export MONO_IOMAP=all http_proxy=http://127.0.0.1:18080 no_proxy=127.0.0.1,localhost
 export MEDIA_STREAMS="$here/bin/streams"
 # Each background job gets a process group of its own, so that the end kills this run's processes only.
 set -m

@@ -64,7 +64,7 @@ namespace CYTAVIO.LiveBroadcast
                 //服务器端时间更新本地，在打开登陆页面，时间匹配问题
                 WebProxy proxy = new WebProxy();
                 long ticks = proxy.GetServerDateTimeStamp();
-                DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)); //本地时间偏移
+                DateTime dtStart = new DateTime(1970, 1, 1).AddHours(8); //服务器时间(UTC+8)的起点
                
                 DateTime dt = (dtStart.AddMilliseconds(ticks));
                 // The server's milliseconds since 1970 are compared with UTC plus 8 hours; beyond

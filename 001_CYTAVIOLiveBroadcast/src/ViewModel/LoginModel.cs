@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using CYTAVIO.Network;
@@ -122,7 +123,15 @@ namespace CYTAVIO.LiveBroadcast.ViewModel
                 byte[] bdat = File.ReadAllBytes(Application.StartupPath + "\\logininfo.dll");
                 if (bdat.Length > 0)
                 {
-                    Rc4Crypto.Rc4(bdat, Rc4Crypto.MainKey);
+                    try
+                    {
+                        bdat = ProtectedData.Unprotect(bdat, null, DataProtectionScope.CurrentUser);
+                    }
+                    catch (CryptographicException)
+                    {
+                        // Saved before the login was protected for the user: the program's own key.
+                        Rc4Crypto.Rc4(bdat, Rc4Crypto.MainKey);
+                    }
                     string sdat = Encoding.Default.GetString(bdat);
                     if (sdat.IndexOf("|@|", StringComparison.Ordinal) > 0)
                     {
@@ -197,7 +206,7 @@ namespace CYTAVIO.LiveBroadcast.ViewModel
                         var pass = Password.Length < 16 ? Password + new string(' ', 16 - Password.Length) : Password;
                         var str = name + "|@|" + pass;
                         var binstr = Encoding.Default.GetBytes(str);
-                        Rc4Crypto.Rc4(binstr, Rc4Crypto.MainKey);
+                        binstr = ProtectedData.Protect(binstr, null, DataProtectionScope.CurrentUser);
                         File.WriteAllBytes(Application.StartupPath + "\\logininfo.dll", binstr);
                     }
                     else

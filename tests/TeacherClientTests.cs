@@ -61,6 +61,8 @@ namespace CYTAVIO.Tests
             var handouts = Find<ComboBox>(form, "CBFileList");
             Assert.True(Wait.Pumping(() => handouts.Items.Contains("第一章"), 10), "handout listed");
             Assert.Contains("mode C3003 3", StandIn.Log());
+            // The page opens on the board, so picking a handout must first switch it to documents.
+            Assert.Equal("B", typeof(FormClass).GetField("_flashMode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
 
             // Escaped by the service as "a &amp;lt; b<br />c": "&amp;" is decoded last, so "&lt;" stays text.
             // The reply comes back on this thread, which now has a window: messages are pumped meanwhile.
@@ -119,6 +121,10 @@ namespace CYTAVIO.Tests
                 Assert.True(Util.IsInRecording);
                 Wait.Pumping(() => false, 2);
                 Click(Find<Control>(form, "IBPause"));
+                // A second file, paused at once: its length starts again from nothing.
+                Wait.Pumping(() => false, 1);
+                Click(Find<Control>(form, "IBRecord"));
+                Click(Find<Control>(form, "IBPause"));
                 log = StandIn.Log();
             }
             finally
@@ -127,8 +133,28 @@ namespace CYTAVIO.Tests
             }
             Assert.Matches("videolog add C3003 record/[0-9]+/www.live-classroom.example/C3003/rec/[0-9]+_desk", log);
             Assert.Matches("record start C3003 record/[0-9]+/www.live-classroom.example/C3003/rec [0-9]+_desk", log);
-            Assert.Matches("videolog length record/.*_desk [1-9]", log);
+            var lengths = System.Text.RegularExpressions.Regex.Matches(log, "videolog length record/.*_desk ([0-9]+)");
+            Assert.NotEqual("0", lengths[lengths.Count - 2].Groups[1].Value);
+            Assert.Equal("0", lengths[lengths.Count - 1].Groups[1].Value);
             Assert.Contains("record stop C3003", log);
+        }
+
+        [Fact]
+        public void CameraWindowOpensWhenTheSavedCameraIsNoLongerARow()
+        {
+            // The one camera here is device 1 (after the screen), and row 0 of the list.
+            Util.CamId = 1;
+            var form = new FormDesktopCam(null);
+            try
+            {
+                form.Show();
+                Assert.Equal(0, Find<ComboBox>(form, "CBCamList").SelectedIndex);
+            }
+            finally
+            {
+                // Closed before the camera opens: the preview cannot run here.
+                form.Close();
+            }
         }
     }
 }

@@ -115,7 +115,7 @@ namespace CYTAVIO.TeacherClient
                 // desktop.
                 req.SendRoomMode(Util.CourseCode, "3", Util.UserName);
 
-                FlashMode = "D";
+                FlashMode = "B";
             };
 
             IBMin.Click += (o, e) => WindowState = FormWindowState.Minimized;
@@ -237,10 +237,10 @@ namespace CYTAVIO.TeacherClient
                                     question.Content = question.Content.Replace("&nbsp;", " ");
                                     question.Content = question.Content.Replace("&gt;", ">");
                                     question.Content = question.Content.Replace("&lt;", "<");
+                                    question.Content = question.Content.Replace("&quot;", "\"");
                                     // "&amp;" is decoded after the other entities. That way
                                     // "&amp;lt;" becomes the text "&lt;" and not "<".
                                     question.Content = question.Content.Replace("&amp;", "&");
-                                    question.Content = question.Content.Replace("&quot;", "\"");
                                     _messageQueue.Enqueue(question);
                                 }
                                 catch (Exception ex)
@@ -617,7 +617,7 @@ namespace CYTAVIO.TeacherClient
             {
                 Invoke(new InvokeDelegate(() =>
                 {
-                    if (fileName == string.Empty)
+                    if (swffile == string.Empty)
                     {
                         MessageBox.Show("文件转换失败", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }

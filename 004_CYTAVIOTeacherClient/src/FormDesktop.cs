@@ -107,6 +107,7 @@ namespace CYTAVIO.TeacherClient
                                 // interrupted file's name.
                                 this._videoName = DateTime.Now.ToString("yyyyMMddHHmmss") + "_desk";
                                 this.StartRecordVideo();
+                                this._sw.Restart();
                             }
                             retry = true;
                         }
@@ -514,12 +515,13 @@ namespace CYTAVIO.TeacherClient
             if (!Util.IsInRecording)
             {
                 Util.IsInRecording = true;
-                // A new file name is made only when no recording is open. The stopwatch resumes
-                // rather than restarting.
+                // A new file name is made only when no recording is open, and its length is
+                // measured from zero.
                 if (!this._hasRecord)
                 {
                     this._videoName = DateTime.Now.ToString("yyyyMMddHHmmss") + "_desk";
                     this._hasRecord = true;
+                    this._sw.Reset();
                     this.StartRecordVideo();
                     this._video.RestartDesktop();
                 }

@@ -73,8 +73,8 @@ namespace CYTAVIO.TeacherClient
                 if (CBCamList.Items.Count > 0)
                 {
                     // Setting the index raises SelectedIndexChanged, which starts the first camera
-                    // open.
-                    CBCamList.SelectedIndex = Util.CamId;
+                    // open. A saved id past the rows (a camera since unplugged) opens the first one.
+                    CBCamList.SelectedIndex = Util.CamId < CBCamList.Items.Count ? Util.CamId : 0;
                 }
                 if (cbAudioList.Items.Count > 0)
                 {

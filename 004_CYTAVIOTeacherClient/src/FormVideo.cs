@@ -679,7 +679,9 @@ namespace CYTAVIO.TeacherClient
         {
             internal event PlayFileHandler OnPlayFile;
             internal event StopPlayHandler OnStopPlay;
-            readonly HtmlDocument _htmlDocument;
+            readonly WebBrowser _web;
+            // The page is written asynchronously, so its document is read each time it is used.
+            HtmlDocument _htmlDocument { get { return _web.Document; } }
             private int _playingFileId;
 
 
@@ -743,7 +745,7 @@ namespace CYTAVIO.TeacherClient
                 sb.AppendLine(@"</body>");
                 sb.AppendLine(@"</html>");
                 web.DocumentText = sb.ToString();
-                _htmlDocument = web.Document;
+                _web = web;
             }
 
             private void SetHtmlPlayitem(int id, Boolean isPlaying)
@@ -894,7 +896,7 @@ namespace CYTAVIO.TeacherClient
                     _playList[_playingFileId].IsPlaying = false;
                     var elem = _htmlDocument.GetElementById("i" + _playingFileId);
                     System.Diagnostics.Debug.Assert(elem != null, "elem != null");
-                    elem.SetAttribute("class", "");
+                    elem.SetAttribute("class", "item");
                 }
                 int id = 0;
                 foreach (var item in _playList)

@@ -8,7 +8,7 @@ namespace CYTAVIO.Tests
     public class FileConvertTests
     {
         [Fact]
-        public void PdfBecomesSwfAndAMissingPdfGivesNothing()
+        public void PdfBecomesSwfAndAMissingOrDamagedPdfGivesNothing()
         {
             var save = Path.Combine(Path.GetTempPath(), "cytavio-handout-");
             var pdf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "two-pages.pdf");
@@ -17,6 +17,9 @@ namespace CYTAVIO.Tests
             Assert.True(new FileInfo(swf).Length > 0);
 
             Assert.Equal(string.Empty, Wait.For<string>(done => FileConvert.Pdf2Swf(pdf + ".missing", save, done)));
+            var damaged = Path.Combine(Path.GetTempPath(), "cytavio-damaged.pdf");
+            File.WriteAllText(damaged, "%PDF-1.4 cut short");
+            Assert.Equal(string.Empty, Wait.For<string>(done => FileConvert.Pdf2Swf(damaged, save, done)));
         }
     }
 }

@@ -215,7 +215,7 @@ namespace CYTAVIO.Video
                 else
                 {
                     // m_VidControl is non-null only on this path, and only when the device filter
-                    // exposes IAMVideoControl. CloseCapture releases it separately from capFilter.
+                    // exposes IAMVideoControl. It is capFilter's own wrapper, released with it.
                     this.m_VidControl = capFilter as DirectShowLib.IAMVideoControl;
                     iPinSample = DirectShowLib.DsFindPin.ByCategory(capFilter, DirectShowLib.PinCategory.Capture, 0);
                     SetConfigParms(this.m_pinStill, this.videoWidth, this.videoHeight);
@@ -324,10 +324,10 @@ namespace CYTAVIO.Video
             if (this.m_videoWindow != null)
             {
                 // The window is hidden and detached from its owner before release, so it does not
-                // linger as a child of the form.
+                // linger as a child of the form. It is the graph's own wrapper, released with the
+                // graph below.
                 this.m_videoWindow.put_Visible(DirectShowLib.OABool.False);
                 this.m_videoWindow.put_Owner(IntPtr.Zero);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_videoWindow);
                 this.m_videoWindow = null;
             }
             if (this.m_FilterGraph != null)
@@ -346,7 +346,6 @@ namespace CYTAVIO.Video
             }
             if (this.m_VidControl != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_VidControl);
                 this.m_VidControl = null;
             }
             // m_pinStill may belong to the device or to the SmartTee. In either case its wrapper

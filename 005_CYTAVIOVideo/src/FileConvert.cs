@@ -84,8 +84,9 @@ namespace CYTAVIO.Video
             {
                 p.WaitForExit();
             }
+            bool converted = p.ExitCode == 0 && File.Exists(swfPath);
             p.Close();
-            return true;
+            return converted;
         }
 
         /// <summary>

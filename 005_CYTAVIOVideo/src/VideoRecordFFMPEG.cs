@@ -207,7 +207,8 @@ namespace CYTAVIO.Video
 		/// <param name="arguments">参数</param>
 		/// <param name="readOutput">读取输出流的程序</param>
 		/// <param name="isReadOutput">是否读取输入出</param>
-		private void StartProcess(string executePath, string arguments, Action<StreamReader> readOutput, bool isReadOutput)
+		/// <returns>进程正常结束(退出码为0)时返回true</returns>
+		private bool StartProcess(string executePath, string arguments, Action<StreamReader> readOutput, bool isReadOutput)
 		{
 			Process mencoder = new Process
 			{
@@ -223,14 +224,17 @@ namespace CYTAVIO.Video
 					CreateNoWindow = true,
 				}
 			};
+			bool succeeded = false;
 			if (mencoder.Start())
 			{
 				if (isReadOutput && readOutput != null)
 					readOutput(mencoder.StandardError);
 				// This blocks the calling thread until the external program exits.
 				mencoder.WaitForExit();
+				succeeded = mencoder.ExitCode == 0;
 			}
 			mencoder.Close();
+			return succeeded;
 		}
 		#endregion
 
@@ -342,6 +346,7 @@ namespace CYTAVIO.Video
 				_watch.Stop();
 				// After a segment ends the field is cleared, so EndRecord skips a recorder that
 				// has already stopped.
+				_processVideo.Close();
 				_processVideo = null;
 			}
 			catch (Exception ex)
@@ -412,6 +417,7 @@ namespace CYTAVIO.Video
 							_recordError(errortext);
 					}
 				}
+				_processAudio.Close();
 				_processAudio = null;
 			}
 			catch (Exception ex)
@@ -486,14 +492,15 @@ namespace CYTAVIO.Video
 			// mencoder takes the inputs quoted and separated by spaces, for example "a" "b" .
 			_videoFiles.ForEach(x => intputFiles = intputFiles + "\"" + x + "\" ");
 
-			StartProcess(AppDomain.CurrentDomain.BaseDirectory + "\\res\\mencoder.exe",
+			bool joined = StartProcess(AppDomain.CurrentDomain.BaseDirectory + "\\res\\mencoder.exe",
 				string.Format(ConcatVideoArgs, fileName, intputFiles),
 				//读取输出流
 				null,
 				false);
 			// A segment that cannot be deleted is passed to AddTempFile so that concatenation
-			// still finishes.
-			_videoFiles.ForEach(filename => { try { File.Delete(filename); } catch { Utility.Utility.AddTempFile(filename); } });
+			// still finishes. A failed join keeps the segments.
+			if (joined)
+				_videoFiles.ForEach(filename => { try { File.Delete(filename); } catch { Utility.Utility.AddTempFile(filename); } });
 			_videoFiles.Clear();
 			return fileName;
 		}
@@ -513,7 +520,7 @@ namespace CYTAVIO.Video
 				intputFiles += pluschar + "\"" + x + "\"";
 				pluschar = "+";
 			});
-			StartProcess(Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\cmd.exe",
+			bool joined = StartProcess(Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\cmd.exe",
 				string.Format(ConcatAudioArgs, intputFiles, fileName),
 				//读取输出流
 				reader =>
@@ -524,7 +531,8 @@ namespace CYTAVIO.Video
 					}
 				},
 				false);
-			_audioFiles.ForEach(filename => { try { File.Delete(filename); } catch { Utility.Utility.AddTempFile(filename); } });
+			if (joined)
+				_audioFiles.ForEach(filename => { try { File.Delete(filename); } catch { Utility.Utility.AddTempFile(filename); } });
 			_audioFiles.Clear();
 			return fileName;
 		}
@@ -535,7 +543,7 @@ namespace CYTAVIO.Video
 		private string ConcatVideoAndAudio(string videoFileName, string audioFileName)
 		{
 			string outputFileName = SavePath + "\\" + GetNewRandFileName(".avi");
-			StartProcess(AppDomain.CurrentDomain.BaseDirectory + "\\res\\ffmpeg.exe",
+			if (!StartProcess(AppDomain.CurrentDomain.BaseDirectory + "\\res\\ffmpeg.exe",
 				string.Format(ConcatVideoAndAudioArgs, videoFileName, audioFileName, outputFileName),
 				//读取输出流
 				reader =>
@@ -543,7 +551,9 @@ namespace CYTAVIO.Video
 					while (!reader.EndOfStream)
 						Console.Write(reader.ReadLine());
 				},
-				true);
+				true))
+				// A failed merge keeps the video and the audio, and gives no file name.
+				return string.Empty;
 			//尝试删除文件
 			try
 			{

@@ -127,6 +127,7 @@ namespace CYTAVIO.TeacherClient
             label1.Size = new Size(244, 132);
             label1.TabIndex = 17;
             label1.Text = "label1";
+            label1.UseMnemonic = false;
             // 
             // timer1
             // 

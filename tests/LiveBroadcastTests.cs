@@ -48,7 +48,7 @@ namespace CYTAVIO.Tests
         [Fact]
         public void StartOpensTheLoginWindowWithARightClockInAnyTimeZone()
         {
-            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_CYTAVIOLiveBroadcast/bin/Debug/CYTAVIO.LiveBroadcast.exe");
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../CYTAVIO.LiveBroadcast/bin/Debug/CYTAVIO.LiveBroadcast.exe");
             var start = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["TZ"] = "America/New_York";
             using (var program = Process.Start(start))

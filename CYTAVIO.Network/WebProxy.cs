@@ -902,7 +902,7 @@ namespace CYTAVIO.Network
 			key = Md5.Compute(key).ToLower();
 			string url = "http://www.live-classroom.example/zbapi/api/live/sendroommode.shtm?coursecode={0}&roommode={1}&ssouid={2}&nowtime={3}&key={4}&usertype=3";
 			string httpUrl = string.Format(url, coursecode, roomMode, username, ticks, key);
-			Disopse();
+			Dispose();
 			web = new WebProxyClient();
 			try
 			{
@@ -950,7 +950,7 @@ namespace CYTAVIO.Network
 
 		#region 释放
 
-		public void Disopse()
+		public void Dispose()
 		{
 			if (web != null)
 			{
@@ -974,7 +974,7 @@ namespace CYTAVIO.Network
 				+ serverType + userType + key + courseCode + userName).ToLower();
 			string url = string.Format("http://www.live-classroom.example/zbapi/api/live/services/getPushUrlPath.shtm?mode={0}&serverType={1}&courseCode={2}&userType={3}&time={4}&type={5}&key={6}&userName={7}",
 				mode, serverType, courseCode, userType, ticks, type, keytmp, userName);
-			Disopse();
+			Dispose();
 			web = new WebProxyClient();
 			try
 			{

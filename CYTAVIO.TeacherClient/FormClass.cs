@@ -328,7 +328,7 @@ namespace CYTAVIO.TeacherClient
                 {
                     if (webPro != null)
                     {
-                        webPro.Disopse();
+                        webPro.Dispose();
                     }
                     webPro = new WebProxy();
                     if (webPro.SendRoomMode(Util.CourseCode, "1", Util.UserName))
@@ -351,7 +351,7 @@ namespace CYTAVIO.TeacherClient
                 {
                     if (webPro != null)
                     {
-                        webPro.Disopse();
+                        webPro.Dispose();
                     }
                     webPro = new WebProxy();
                     if (webPro.SendRoomMode(Util.CourseCode, "2", Util.UserName))

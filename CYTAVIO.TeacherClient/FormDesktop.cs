@@ -164,7 +164,7 @@ namespace CYTAVIO.TeacherClient
                 {
                     if (webPro != null)
                     {
-                        webPro.Disopse();
+                        webPro.Dispose();
                     }
                     webPro = new WebProxy();
                     var ret = webPro.SendRoomMode(Util.CourseCode, "3", Util.UserName);
@@ -185,7 +185,7 @@ namespace CYTAVIO.TeacherClient
                 {
                     if (webPro != null)
                     {
-                        webPro.Disopse();
+                        webPro.Dispose();
                     }
                     webPro = new WebProxy();
                     var ret = webPro.SendRoomMode(Util.CourseCode, "1", Util.UserName);

@@ -217,7 +217,7 @@ namespace CYTAVIO.Network
 
         }
 
-        public void DoUpdate(Action<string> updatingCallback, Action<string> complateCallback)
+        public void DoUpdate(Action<string> updatingCallback, Action<string> completeCallback)
         {
          
             if(updatingCallback!=null) updatingCallback( "正在下载升级包,请稍后... ...");
@@ -267,7 +267,7 @@ namespace CYTAVIO.Network
             }
             else
             {
-                if (complateCallback != null) complateCallback("更新成功");
+                if (completeCallback != null) completeCallback("更新成功");
             }
 
           
@@ -276,12 +276,12 @@ namespace CYTAVIO.Network
 
         public static bool DownLoadFile(string url, string localFile)
         {
-            HttpWebResponse myrp = null;
+            HttpWebResponse response = null;
             try
             {
-                HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(url);
-                myrp = (HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
+                HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
+                response = (HttpWebResponse)request.GetResponse();
+                long totalBytes = response.ContentLength;
                 if (totalBytes < 0) return false;
                 string dir = Path.GetDirectoryName(localFile);
 
@@ -296,18 +296,18 @@ namespace CYTAVIO.Network
                 FileStream fs = new FileStream(localFile, FileMode.Create, FileAccess.Write);
                 using (fs)
                 {
-                    Stream st = myrp.GetResponseStream();
+                    Stream st = response.GetResponseStream();
                     long totaldownloadedByte = 0;
 
-                    byte[] by = new byte[1024];
-                    int osize = st.Read(by, 0, (int)by.Length);
-                    while (osize > 0)
+                    byte[] buffer = new byte[1024];
+                    int size = st.Read(buffer, 0, buffer.Length);
+                    while (size > 0)
                     {
-                        totaldownloadedByte = osize + totaldownloadedByte;
+                        totaldownloadedByte = size + totaldownloadedByte;
                         Application.DoEvents();
-                        fs.Write(by, 0, osize);
+                        fs.Write(buffer, 0, size);
                         Application.DoEvents();
-                        osize = st.Read(by, 0, (int)by.Length);
+                        size = st.Read(buffer, 0, buffer.Length);
                     }
                     st.Close();
                 }
@@ -321,7 +321,7 @@ namespace CYTAVIO.Network
             }
             finally
             {
-                if (myrp != null) myrp.Close();
+                if (response != null) response.Close();
             }
 
 

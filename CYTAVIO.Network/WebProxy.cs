@@ -27,7 +27,7 @@ namespace CYTAVIO.Network
 
 		private const string LoginUrl = "http://www.live-classroom.example/op/api/client/userlogin.shtm";
 
-		private const string GetServerTimeurl = "http://www.live-classroom.example/zbapi/api/live/getcurtime.shtm";
+		private const string GetServerTimeUrl = "http://www.live-classroom.example/zbapi/api/live/getcurtime.shtm";
 
 		private const string EnterRoomUrl = "http://www.live-classroom.example/live/api/enterHome/enterHomeApi.shtm";
 
@@ -151,9 +151,9 @@ namespace CYTAVIO.Network
 		{
 			using (var client = new WebProxyClient())
 			{
-				string loginUrl = string.Format(GetSortFromWareUrl, wareId);
+				string url = string.Format(GetSortFromWareUrl, wareId);
 				var postValues = new NameValueCollection();
-				byte[] bValues = client.UploadValues(loginUrl, "POST", postValues);
+				byte[] bValues = client.UploadValues(url, "POST", postValues);
 				string result = Encoding.UTF8.GetString(bValues);
 				int sortId = 0;
 				sortId = int.TryParse(result, out sortId) ? sortId : 0;
@@ -172,7 +172,7 @@ namespace CYTAVIO.Network
 				try
 				{
 					var postValues = new NameValueCollection();
-					byte[] bValues = client.UploadValues(GetServerTimeurl, "POST", postValues);
+					byte[] bValues = client.UploadValues(GetServerTimeUrl, "POST", postValues);
 					string svrTime = Encoding.Default.GetString(bValues);
 					return new DateTime(1970, 1, 1).AddMilliseconds(long.Parse(svrTime)).AddHours(8);
 				}
@@ -196,7 +196,7 @@ namespace CYTAVIO.Network
 				try
 				{
 					var postValues = new NameValueCollection();
-					byte[] bValues = client.UploadValues(GetServerTimeurl, "POST", postValues);
+					byte[] bValues = client.UploadValues(GetServerTimeUrl, "POST", postValues);
 					string svrTime = Encoding.Default.GetString(bValues);
 					return long.Parse(svrTime);
 				}
@@ -377,10 +377,10 @@ namespace CYTAVIO.Network
 						try
 						{
 							string result = Encoding.UTF8.GetString(e.Result).Trim();
-							var e1 = 0;
-							e1 = int.TryParse(result, out e1) ? e1 : 0;
+							var enterId = 0;
+							enterId = int.TryParse(result, out enterId) ? enterId : 0;
 
-							callback(e1);
+							callback(enterId);
 						}
 						catch
 						{

@@ -146,8 +146,8 @@ namespace CYTAVIO.TeacherClient
                 PNProg.Visible = true;
                 // A folder named to the millisecond gives each conversion its own output
                 // directory.
-                var savePath2 = AppDomain.CurrentDomain.BaseDirectory + "web\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                ConvertPpt2ImgAndUpload(fileName, savePath2, name);
+                var savePath = AppDomain.CurrentDomain.BaseDirectory + "web\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
+                ConvertPpt2ImgAndUpload(fileName, savePath, name);
             };
 
             // Combo item 0 is the placeholder, so item i maps to _flist[i - 1]. Picking the same
@@ -542,8 +542,8 @@ namespace CYTAVIO.TeacherClient
             {
                 if (FileConvert.Ppt2Img(fileName, savePath))
                 {
-                    const string jpg = "*.png";
-                    var files = Directory.GetFiles(savePath, jpg);
+                    const string pngPattern = "*.png";
+                    var files = Directory.GetFiles(savePath, pngPattern);
                     // The upload id is the timestamp, "_", and the slide count, for example
                     // "yyyyMMddHHmmssfff_12" for 12 slides.
                     var id = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + files.Length;

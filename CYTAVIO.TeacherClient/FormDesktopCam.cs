@@ -31,7 +31,7 @@ namespace CYTAVIO.TeacherClient
         private Label label1;
         private Label label3;
         private ComboBox cbAudioList;
-        private int _videoIndex;
+        private int _audioIndex;
 
         public FormDesktopCam(Action<object> callback)
         {
@@ -88,8 +88,8 @@ namespace CYTAVIO.TeacherClient
             cbAudioList.SelectedIndexChanged += (o, e) =>
             {
                 // Only a change from the last recorded index saves the name and raises the event.
-                if (cbAudioList.SelectedIndex == _videoIndex) return;
-                _videoIndex = cbAudioList.SelectedIndex;
+                if (cbAudioList.SelectedIndex == _audioIndex) return;
+                _audioIndex = cbAudioList.SelectedIndex;
                 if (AudioDeviceChanged != null)
                 {
                     // MicName is saved only while someone is subscribed to AudioDeviceChanged.

@@ -210,7 +210,7 @@ namespace CYTAVIO.Video
 		/// <returns>进程正常结束(退出码为0)时返回true</returns>
 		private bool StartProcess(string executePath, string arguments, Action<StreamReader> readOutput, bool isReadOutput)
 		{
-			Process mencoder = new Process
+			Process process = new Process
 			{
 				StartInfo =
 				{
@@ -225,15 +225,15 @@ namespace CYTAVIO.Video
 				}
 			};
 			bool succeeded = false;
-			if (mencoder.Start())
+			if (process.Start())
 			{
 				if (isReadOutput && readOutput != null)
-					readOutput(mencoder.StandardError);
+					readOutput(process.StandardError);
 				// This blocks the calling thread until the external program exits.
-				mencoder.WaitForExit();
-				succeeded = mencoder.ExitCode == 0;
+				process.WaitForExit();
+				succeeded = process.ExitCode == 0;
 			}
-			mencoder.Close();
+			process.Close();
 			return succeeded;
 		}
 		#endregion
@@ -247,13 +247,13 @@ namespace CYTAVIO.Video
 			//录制中的错误设为否
 			_errorStop = false;
 			//视频录制线程
-			Thread theadVideo = new Thread(InternalBeginRecordVideo);
+			Thread threadVideo = new Thread(InternalBeginRecordVideo);
 			//声音录制线程
-			Thread theadAudio = new Thread(InternalBeginRecordAudio);
+			Thread threadAudio = new Thread(InternalBeginRecordAudio);
 			//开始录制声音
-			theadAudio.Start(); 
+			threadAudio.Start(); 
 			//开始录制视频
-			theadVideo.Start(); 
+			threadVideo.Start(); 
 		}
 		private void InternalBeginRecordVideo()
 		{
@@ -357,7 +357,7 @@ namespace CYTAVIO.Video
 		}
 		private void InternalBeginRecordAudio()
 		{
-			string fileAudio = SavePath + "\\" + GetNewRandFileName(".cytavio"); ;
+			string fileAudio = SavePath + "\\" + GetNewRandFileName(".cytavio");
 			//音频文件路径
 			string argsAudio = string.Format(RecordAudio, AudioDevice, fileAudio);
 			//初始化进程
@@ -488,12 +488,12 @@ namespace CYTAVIO.Video
 		{
 			string fileName = SavePath + "\\" + GetNewRandFileName(".avi");
 			//拼接的文件列表
-			string intputFiles = string.Empty;
+			string inputFiles = string.Empty;
 			// mencoder takes the inputs quoted and separated by spaces, for example "a" "b" .
-			_videoFiles.ForEach(x => intputFiles = intputFiles + "\"" + x + "\" ");
+			_videoFiles.ForEach(x => inputFiles = inputFiles + "\"" + x + "\" ");
 
 			bool joined = StartProcess(AppDomain.CurrentDomain.BaseDirectory + "\\res\\mencoder.exe",
-				string.Format(ConcatVideoArgs, fileName, intputFiles),
+				string.Format(ConcatVideoArgs, fileName, inputFiles),
 				//读取输出流
 				null,
 				false);
@@ -512,16 +512,16 @@ namespace CYTAVIO.Video
 			string fileName = SavePath + "\\" + GetNewRandFileName(".mp3");
 
 			//拼接的文件列表
-			string intputFiles = string.Empty, pluschar = "";
+			string inputFiles = string.Empty, pluschar = "";
 			// copy /b joins files byte for byte, with inputs written as "a"+"b". A single segment
 			// gives just "a".
 			_audioFiles.ForEach(x =>
 			{
-				intputFiles += pluschar + "\"" + x + "\"";
+				inputFiles += pluschar + "\"" + x + "\"";
 				pluschar = "+";
 			});
 			bool joined = StartProcess(Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\cmd.exe",
-				string.Format(ConcatAudioArgs, intputFiles, fileName),
+				string.Format(ConcatAudioArgs, inputFiles, fileName),
 				//读取输出流
 				reader =>
 				{

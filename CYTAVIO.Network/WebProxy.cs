@@ -178,9 +178,7 @@ namespace CYTAVIO.Network
 				}
 				catch
 				{
-					DateTime dateTime = DateTime.Now;
-					dateTime = dateTime.ToUniversalTime();
-					return dateTime.AddHours(8);
+					return DateTime.Now.ToUniversalTime().AddHours(8);
 				}
 			}
 		}
@@ -216,9 +214,7 @@ namespace CYTAVIO.Network
 		{
 			using (var client = new WebProxyClient())
 			{
-				DateTime dateTime = DateTime.Now;
-				dateTime = dateTime.ToUniversalTime();
-				DateTime time = dateTime.AddHours(8);
+				DateTime time = DateTime.Now.ToUniversalTime().AddHours(8);
 				string timestamp = time.ToString("yyyy-MM-dd HH:mm:ss");
 				string key = Md5.Compute(userName + password + timestamp + Md5Salt);
 				key = key.Substring(8, 16).ToUpper();
@@ -459,9 +455,7 @@ namespace CYTAVIO.Network
 
 		public string GetSavedServerIp(string username)
 		{
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			if (username.IndexOf('@') >= 0)
 				username = username.Substring(0, username.IndexOf('@'));
 			string s = string.Concat(username, ticks, Key);
@@ -520,9 +514,7 @@ namespace CYTAVIO.Network
 			handoutName = BitConverter.ToString(Encoding.Default.GetBytes(handoutName)).Replace("-", string.Empty);
 			while (i < 100)
 			{
-				DateTime dateTime = DateTime.Now;
-				dateTime = dateTime.ToUniversalTime();
-				long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+				long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 				string tmp = string.Concat(userName, ticks, dirName, isLast ? "1" : "0", Key);
 				tmp = Md5.Compute(tmp).ToLower();
 				try
@@ -597,9 +589,7 @@ namespace CYTAVIO.Network
 					}
 				}
 			};
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			string s = string.Concat(username, ticks, Key);
 			s = Md5.Compute(s).ToLower();
 			handoutName = BitConverter.ToString(Encoding.Default.GetBytes(handoutName)).Replace("-", string.Empty);
@@ -680,9 +670,7 @@ namespace CYTAVIO.Network
 
 		public void ClearBoard(string courseCode)
 		{
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			string s = string.Concat(courseCode, ticks, Key);
 			s = Md5.Compute(s).ToLower();
 			using (var client = new WebProxyClient())
@@ -716,9 +704,7 @@ namespace CYTAVIO.Network
 
 		public void ClearOnline(string courseCode, Action<object> callback)
 		{
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			string s = string.Concat(courseCode, ticks, Key);
 			s = Md5.Compute(s).ToLower();
 			var client = new WebProxyClient();
@@ -774,9 +760,7 @@ namespace CYTAVIO.Network
 					callBack(false);
 				}
 			};
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			string s = string.Concat(userName, courseCode, ticks, Key);
 			s = Md5.Compute(s).ToLower();
 			postValues.Add("nowtime", ticks.ToString(CultureInfo.InvariantCulture));
@@ -812,9 +796,7 @@ namespace CYTAVIO.Network
 
 		public void UpdateDocState(string courseCode, string url, string docName)
 		{
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerMillisecond;
 			string s = string.Concat("11", ticks, Key);
 			s = Md5.Compute(s).ToLower();
 			var client = new WebProxyClient();
@@ -895,9 +877,7 @@ namespace CYTAVIO.Network
 
 		public bool SendRoomMode(string coursecode, string roomMode, string username)
 		{
-			DateTime dateTime = DateTime.Now;
-			dateTime = dateTime.ToUniversalTime();
-			long ticks = (dateTime.Ticks - 621355968000000000) / 10000000;
+			long ticks = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / TimeSpan.TicksPerSecond;
 			string key = string.Concat(coursecode, ticks, username, Key);
 			key = Md5.Compute(key).ToLower();
 			string url = "http://www.live-classroom.example/zbapi/api/live/sendroommode.shtm?coursecode={0}&roommode={1}&ssouid={2}&nowtime={3}&key={4}&usertype=3";

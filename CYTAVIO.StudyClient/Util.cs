@@ -178,15 +178,8 @@ namespace CYTAVIO.StudyClient
         // 文字对话的地址和参数
         public static string GetWebChatUrl(int height)
         {
-            long epochTime;
-            string s;
-
-            DateTime c = DateTime.Now;
-            c = c.ToUniversalTime();
-            long ticks = c.Ticks;
-            epochTime = (ticks - 621355968000000000L) / 10000000L;
-
-            s = UserName + CourseCode + "s" + epochTime + KEY;
+            long epochTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
+            string s = UserName + CourseCode + "s" + epochTime + KEY;
             s = Md5.Compute( s ).ToLower();
 
             if ( height == 0 )
@@ -202,15 +195,8 @@ namespace CYTAVIO.StudyClient
         // 教学互动的获取地址
         public static string GetWaitChatUrl()
         {
-            long epochTime;
-            string s;
-
-            DateTime c = DateTime.Now;
-            c = c.ToUniversalTime();
-            long ticks = c.Ticks;
-            epochTime = (ticks - 621355968000000000L) / 10000000L;
-
-            s = UserName + CourseCode + "s" + epochTime + KEY;
+            long epochTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
+            string s = UserName + CourseCode + "s" + epochTime + KEY;
             s = Md5.Compute( s ).ToLower();
             return "http://chat.studyhost.example/client/index1.php?ssosid=" + UserName + "&coursecode=" + CourseCode + "&usertype=s&nowtime=" + epochTime + "&key=" + s;
         }
@@ -218,15 +204,8 @@ namespace CYTAVIO.StudyClient
         // 视频互动教学的地址和参数
         public static string GetWebClassUrl(bool teacherOnline, int height)
         {
-            long epochTime;
-            string s;
-
-            DateTime c = DateTime.Now;
-            c = c.ToUniversalTime();
-            long ticks = c.Ticks;
-            epochTime = (ticks - 621355968000000000L) / 10000000L;
-
-            s = UserName + CourseCode + "s" + epochTime + KEY;
+            long epochTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
+            string s = UserName + CourseCode + "s" + epochTime + KEY;
             s = Md5.Compute( s ).ToLower();
 
             return "http://service.studyhost.example/videochatII/index1.php?username=" + UserName + "&coursecode=" + CourseCode + "&usertype=s&nowtime=" +epochTime + "&key=" + s + "&height=" + height + "&tstatus=" + (teacherOnline ? "1" : "0");

@@ -40,7 +40,7 @@ namespace CYTAVIO.TeacherClient
         // 教师身份(usertype=t)的时间戳与签名参数
         private static string SignedQuery()
         {
-            long epochTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000L;
+            long epochTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
             string s = Md5.Compute(UserName + CourseCode + "t" + epochTime + KEY).ToLower();
             return "coursecode=" + CourseCode + "&usertype=t&nowtime=" + epochTime + "&key=" + s;
         }

@@ -23,12 +23,12 @@ namespace CYTAVIO.Network
             {
                 filesize = e.TotalBytesToReceive;
                 if(downloadingCallback!=null)
-                   downloadingCallback((double)e.BytesReceived / (double)e.TotalBytesToReceive, (double)e.BytesReceived / (double)watch.ElapsedMilliseconds * 1000d);
+                   downloadingCallback((double)e.BytesReceived / e.TotalBytesToReceive, (double)e.BytesReceived / watch.ElapsedMilliseconds * 1000d);
             };
             _web.DownloadFileCompleted += (o, e) =>
             {
                 if (downloadedCallback!=null)
-                downloadedCallback(watch.ElapsedMilliseconds, e.Error != null || e.Cancelled ? 0d : (double)filesize / (double)watch.ElapsedMilliseconds * 1000d);
+                downloadedCallback(watch.ElapsedMilliseconds, e.Error != null || e.Cancelled ? 0d : (double)filesize / watch.ElapsedMilliseconds * 1000d);
                 watch.Stop();
             };
             watch.Start();

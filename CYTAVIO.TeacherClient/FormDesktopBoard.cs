@@ -10,14 +10,13 @@ namespace CYTAVIO.TeacherClient
     /// </summary>
     public class FormDesktopBoard : FormBase
     {
-        private IContainer components; //必需的设计器变量。
+        private IContainer components = null; //必需的设计器变量。
         private WebBrowser WebBoard;
         private Panel panel2;
         private ImageButton IBMin;
         private PictureBox pictureBox1;
         public FormDesktopBoard(Action<object> callback)
         {
-            components = null;
             //
             // Windows 窗体设计器支持所必需的
             //

@@ -18,7 +18,7 @@ namespace CYTAVIO.TeacherClient
         public event OnAudioDeviceChanged AudioDeviceChanged;
         private static int _runCount;
         private readonly Capture _cap;
-        private IContainer components;
+        private IContainer components = null;
         private Panel PNCam;
         private Label label2;
         private ComboBox CBCamList;
@@ -36,7 +36,6 @@ namespace CYTAVIO.TeacherClient
         public FormDesktopCam(Action<object> callback)
         {
             _cap = new Capture();
-            components = null;
             InitializeComponent();
             // Preview is set up at 320x240 and drawn into PNCam.
             _cap.SetupCapture(320, 240, PNCam, Handle);

@@ -15,7 +15,7 @@ namespace CYTAVIO.TeacherClient
     public class FormDesktopChat : FormBase
     {
         private static int _runCount;
-        private IContainer components;
+        private IContainer components = null;
 
         #region Instance members
 
@@ -28,7 +28,6 @@ namespace CYTAVIO.TeacherClient
 
         public FormDesktopChat(Action<object> act, Action<object> exit)
         {
-            components = null;
             InitializeComponent();
 
             var objectForExit = new ObjectForExit();

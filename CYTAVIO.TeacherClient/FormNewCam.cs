@@ -16,7 +16,7 @@ namespace CYTAVIO.TeacherClient
     {
         #region Instance members
 
-        private IContainer components;
+        private IContainer components = null;
         private readonly Capture _cap;
         private readonly int _videoIndex;
         private Panel panel1;
@@ -28,7 +28,6 @@ namespace CYTAVIO.TeacherClient
 
         public FormNewCam(int videoIndex, Action<object> closeCallback)
         {
-            components = null;
             _cap = new Capture();
             InitializeComponent();
             _videoIndex = videoIndex;

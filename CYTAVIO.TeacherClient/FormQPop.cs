@@ -13,7 +13,7 @@ namespace CYTAVIO.TeacherClient
 {
     public class FormQPop : FormBase
     {
-        private IContainer components;
+        private IContainer components = null;
         #region Instance members
 
         private ImageButton IBClose;
@@ -25,7 +25,6 @@ namespace CYTAVIO.TeacherClient
 
         public FormQPop(string userName, string content, Action<object> callback)
         {
-            components = null;
             InitializeComponent();
 
             int count = 20;

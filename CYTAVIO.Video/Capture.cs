@@ -422,7 +422,7 @@ namespace CYTAVIO.Video
                 hr = pProp.GetPages(out caGUID);
                 DirectShowLib.DsError.ThrowExceptionForHR(hr);
                 // Create and display the OlePropertyFrame
-                object oDevice = (object)dev;
+                object oDevice = dev;
                 // The frame is parented to the handle passed to SetupCapture, so it stays modal to
                 // that window rather than to the video control.
                 hr = OleCreatePropertyFrame(this.hwnPropertyPageOwner, 0, 0, filterInfo.achName, 1, ref oDevice, caGUID.cElems, caGUID.pElems, 0, 0, IntPtr.Zero);

@@ -144,7 +144,7 @@ namespace CYTAVIO.Video
 
             DirectShowLib.ISampleGrabber sampGrabber = null;
             DirectShowLib.IPin iPinSample = null;
-            DirectShowLib.IPin iPinGrab = null;
+            DirectShowLib.IPin iPinRenderer = null;
 
             m_FilterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
 
@@ -241,7 +241,7 @@ namespace CYTAVIO.Video
                 DirectShowLib.IBaseFilter renderer = new DirectShowLib.VideoRendererDefault() as DirectShowLib.IBaseFilter;
                 hr = m_FilterGraph.AddFilter(renderer, "Renderer");
                 DirectShowLib.DsError.ThrowExceptionForHR(hr);
-                iPinGrab = DirectShowLib.DsFindPin.ByDirection(renderer, DirectShowLib.PinDirection.Input, 0);
+                iPinRenderer = DirectShowLib.DsFindPin.ByDirection(renderer, DirectShowLib.PinDirection.Input, 0);
                 // Add the sample grabber to the graph
                 hr = m_FilterGraph.AddFilter(baseGrabFlt, "Ds.NET Grabber");
                 DirectShowLib.DsError.ThrowExceptionForHR(hr);
@@ -251,12 +251,12 @@ namespace CYTAVIO.Video
                 if (this.m_VidControl == null)
                 {
                     // Render the capture pin so that the user can see something
-                    hr = m_FilterGraph.Connect(iPinSample, iPinGrab);
+                    hr = m_FilterGraph.Connect(iPinSample, iPinRenderer);
                     DirectShowLib.DsError.ThrowExceptionForHR(hr);
                 }
                 else
                 {
-                    hr = m_FilterGraph.Connect(iPinSample, iPinGrab);
+                    hr = m_FilterGraph.Connect(iPinSample, iPinRenderer);
                     DirectShowLib.DsError.ThrowExceptionForHR(hr);
                 }
 
@@ -298,9 +298,9 @@ namespace CYTAVIO.Video
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(iPinSample); iPinSample = null;
                 }
-                if (iPinGrab != null)
+                if (iPinRenderer != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(iPinGrab); iPinGrab = null;
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(iPinRenderer); iPinRenderer = null;
                 }
             }
         }

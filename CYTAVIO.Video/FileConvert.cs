@@ -68,13 +68,12 @@ namespace CYTAVIO.Video
             sb.Append(" \"" + pdfPath + "\"");
             sb.Append(" -o \"" + swfPath + "\"");
             sb.Append(" -s flashversion=9");
-            string Arguments = sb.ToString();
             Process p = new Process
             {
                 StartInfo =
                 {
                     FileName = flashPath,
-                    Arguments = Arguments,
+                    Arguments = sb.ToString(),
                     WorkingDirectory = System.AppDomain.CurrentDomain.BaseDirectory,
                     UseShellExecute = false,
                     CreateNoWindow = true
